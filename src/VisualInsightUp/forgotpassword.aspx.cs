@@ -1,0 +1,55 @@
+using Omnificence;
+using Omnificence.DataAccessControl;
+using System;
+using System.Data;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using VisualInsight;
+
+public class forgotpassword : System.Web.UI.Page
+{
+    protected HiddenField hdnRefUser;
+    protected HiddenField hdnrefcode;
+    protected HiddenField hdnUserID;
+
+    protected void Page_Load(object sender, EventArgs e)
+    {
+
+
+        if (Request.QueryString["ref"] != null)
+        {
+            string refcode = Request.QueryString["ref"].ToString();
+            if (!string.IsNullOrEmpty(refcode))
+            {
+
+                DataCommand command = new DataCommand("GetUserDetailsByRefCode");
+                command.Add("refcode", refcode, System.Data.ParameterDirection.Input);
+                DataSet ds = command.Execute(true) as DataSet;
+                if (ds != null)
+                {
+                    if (ds.Tables[0].Rows.Count > 0)
+                    {
+                        hdnUserID.Value = ds.Tables[0].Rows[0]["userid"].ToString();
+                    }
+                    else
+                    {
+                        Response.Redirect("expired.aspx");
+                    }
+                }
+                else
+                {
+                    Response.Redirect("expired.aspx");
+                }
+
+
+            }
+        }
+        else
+        {
+            Response.Redirect("expired.aspx");
+        }
+
+    }
+    private System.Web.Script.Serialization.JavaScriptSerializer _json = new System.Web.Script.Serialization.JavaScriptSerializer();
+}
