@@ -1,0 +1,11 @@
+namespace VisualInsight
+{
+    public class User
+    {
+        public ulong userid;
+        public int usertype;
+        public string firstname;
+        public string lastname;
+        public string organization;
+    }
+}
