@@ -12,6 +12,7 @@ public class forgotpassword : System.Web.UI.Page
     protected HiddenField hdnRefUser;
     protected HiddenField hdnrefcode;
     protected HiddenField hdnUserID;
+    protected TextBox txtPassword;
 
     protected void Page_Load(object sender, EventArgs e)
     {
@@ -50,6 +51,15 @@ public class forgotpassword : System.Web.UI.Page
             Response.Redirect("expired.aspx");
         }
 
+    }
+    protected void btnReset_Click(object sender, EventArgs e)
+    {
+        DataCommand command = new DataCommand("ResetPassword");
+        command.Add("userid", hdnUserID.Value, System.Data.ParameterDirection.Input);
+        command.Add("refcode", Request.QueryString["ref"], System.Data.ParameterDirection.Input);
+        command.Add("password", txtPassword.Text, System.Data.ParameterDirection.Input);
+        command.Execute(true);
+        Response.Redirect("login.aspx");
     }
     private System.Web.Script.Serialization.JavaScriptSerializer _json = new System.Web.Script.Serialization.JavaScriptSerializer();
 }

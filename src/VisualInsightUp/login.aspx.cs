@@ -12,6 +12,9 @@ public class login : System.Web.UI.Page
     protected HiddenField hdnRefUser;
     protected HiddenField hdnrefcode;
     protected HiddenField hdnUserID;
+    protected TextBox txtEmail;
+    protected TextBox txtPassword;
+    protected Label lblMessage;
 
     protected void Page_Load(object sender, EventArgs e)
     {
@@ -68,6 +71,21 @@ public class login : System.Web.UI.Page
 
 
 
+    }
+    protected void btnLogin_Click(object sender, EventArgs e)
+    {
+        DataCommand command = new DataCommand("CheckUserLogin");
+        command.Add("email", txtEmail.Text, System.Data.ParameterDirection.Input);
+        command.Add("password", txtPassword.Text, System.Data.ParameterDirection.Input);
+        DataSet ds = command.Execute(true) as DataSet;
+        if (ds.Tables[0].Rows.Count == 0)
+        {
+            lblMessage.Text = "Invalid email or password";
+            return;
+        }
+        DataRow row = ds.Tables[0].Rows[0];
+        Session["user"] = new User { userid = Convert.ToUInt64(row["userid"]), usertype = Convert.ToInt32(row["usertype"]), firstname = row["firstname"].ToString(), lastname = row["lastname"].ToString(), organization = row["organization"].ToString() };
+        Response.Redirect("login.aspx");
     }
     private System.Web.Script.Serialization.JavaScriptSerializer _json = new System.Web.Script.Serialization.JavaScriptSerializer();
 }
