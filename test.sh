@@ -12,7 +12,7 @@ INSERT INTO project (projectname) VALUES ('Skyscraper Tower');
 INSERT INTO projectstage (projectid, projectstagename) VALUES (LAST_INSERT_ID(), 'Design');
 SET @stage = LAST_INSERT_ID();
 INSERT INTO projectversion (stageid, image, comments) VALUES (@stage, 'data:image/png;base64,$png',
-    '[{"note":"Check the beam","x":0.25,"y":0.5,"id":1},{"note":"Move the door","x":0.75,"y":0.8,"id":2}]');
+    '[{"note":"Check the beam","x":0.25,"y":0.5,"id":1},{"note":"Move <Door A>","x":0.75,"y":0.8,"id":2}]');
 SELECT LAST_INSERT_ID();
 INSERT INTO projectversion (stageid, image) VALUES (@stage, 'data:image/png;base64,$png');
 SELECT LAST_INSERT_ID();
@@ -33,7 +33,7 @@ post() { # page field=value...: submits the page's form with its view state
     curl -s -b $jar -c $jar -L -o $body -w '%{url_effective}' "${data[@]}" "$url"
 }
 signin() { rm -f $jar; post login.aspx txtEmail=$1 txtPassword=$2 btnLogin=x; }
-pdf() { curl -s -D run/headers -o run/export.pdf "http://localhost:54809/HtmlTemplateTest.aspx$1" && pdftotext run/export.pdf $body; }
+pdf() { curl -s -L -D run/headers -o run/export.pdf "http://localhost:54809/HtmlTemplateTest.aspx$1" && pdftotext run/export.pdf $body; }
 
 check "owner signs in to a dashboard of their organisation" \
     '[ $(signin owner@test pw1) = $base/dashboard.aspx ] && has "Olga Owner, Acme" owner@test member@test && ! has other@test'
@@ -52,8 +52,9 @@ check "a forgotten-password link sets a new password once" \
 check "a forgotten-password page without a code goes to expired.aspx" '[ $(get forgotpassword.aspx) = $base/expired.aspx ]'
 check "a version exports as a PDF with its bubbles and notes" \
     'pdf "?vid=$vid&v=3" && grep -q "Content-Type: application/pdf" run/headers && grep -q "filename=Skyscrape_Design_Version3.pdf" run/headers &&
-     has "Skyscraper Tower" "Version 3" "^1$" "^2$" "1 Check the beam" "2 Move the door"'
+     has "Skyscraper Tower" "Version 3" "^1$" "^2$" "1 Check the beam" "2 Move <Door A>"'
 check "a version without notes says so" 'pdf "?vid=$novid&v=1" && has "Notes has not been added"'
+check "an unknown vid says invalid link" 'pdf "?vid=0&v=1" && has "invalid link"'
 check "an export without vid and v says invalid link" 'pdf "" && has "invalid link" && ! has "{{"'
 echo "$passed passed, $failed failed"
 [ $failed = 0 ]

@@ -23,6 +23,10 @@ public partial class HtmlTemplateTest : System.Web.UI.Page
                 command.Add("versionid", versionID, System.Data.ParameterDirection.Input);
                 DataSet ds = command.Execute(true) as DataSet;
                 DataTable results = ds.Tables[0];
+                if (results.Rows.Count == 0)
+                {
+                    Response.Redirect("HtmlTemplateTest.aspx");
+                }
                 DataRow tuple = results.Rows[0];
                 string prjName = tuple["projectname"].ToString();
                 string prjStageName = tuple["projectstagename"].ToString();
@@ -41,7 +45,7 @@ public partial class HtmlTemplateTest : System.Web.UI.Page
                     var top = (728*widthHeight) * retNotes[i].y - 40;
                     var left = (728 * retNotes[i].x) - 10;
                     annotation += "<span style='" + css_comment + "top:" + top + "px; left:" + left + "px' class='bubble'>" + (i + 1) + "</span>";
-                    tableNotes = tableNotes + "<tr><td>" + (i + 1) + "</td><td>" + retNotes[i].note + "</td></tr>";
+                    tableNotes = tableNotes + "<tr><td>" + (i + 1) + "</td><td>" + HttpUtility.HtmlEncode(retNotes[i].note) + "</td></tr>";
                 }
                 if (retNotes.Count <= 0)
                 {
@@ -51,7 +55,7 @@ public partial class HtmlTemplateTest : System.Web.UI.Page
                 HtmlTemplateManager html_manager = new HtmlTemplateManager(Server.MapPath("template/export.html"));
                 html_manager.Add("comment", annotation);
                 html_manager.Add("imagePdf", "<img src='" + tuple["image"].ToString() + "' style='width:100%;' />");
-                html_manager.Add("pName", prjName);
+                html_manager.Add("pName", HttpUtility.HtmlEncode(prjName));
                 html_manager.Add("vName", "Version " + prjVersion);
                 html_manager.Add("tbNotes", tableNotes);
                 byte[] ba = html_manager.GetAsPDF("http://localhost:54809/");
