@@ -28,11 +28,11 @@ public class Admin : System.Web.UI.Page
         
         hdnUserID.Value = user.userid.ToString();
         hdnUName.Value = (user.firstname+" "+user.lastname);
-        DataCommand command1 = new DataCommand("GetOwnerUsers");
-        DataSet ds1 = command1.Execute(true) as DataSet;
-        if (ds1 != null)
+        DataCommand command = new DataCommand("GetOwnerUsers");
+        DataSet ds = command.Execute(true) as DataSet;
+        if (ds != null)
         {
-            hdnOwners.Value = _json.Serialize(DataAccessManager.DataTableToJSON(ds1.Tables[0]));
+            hdnOwners.Value = _json.Serialize(DataAccessManager.DataTableToJSON(ds.Tables[0]));
         }
     }
 
