@@ -31,8 +31,8 @@ public partial class HtmlTemplateTest : System.Web.UI.Page
                 string prjName = tuple["projectname"].ToString();
                 string prjStageName = tuple["projectstagename"].ToString();
                 ulong prjVersion = Convert.ToUInt64(Request.QueryString["v"]);
-                Image img = Base64ToImage(tuple["image"].ToString().Split(new char[] { ',' })[1]);
-                double widthHeight = Convert.ToDouble(Convert.ToDouble(img.Height) / Convert.ToDouble(img.Width));
+                Image img = Base64ToImage(tuple["image"].ToString().Split(',')[1]);
+                double widthHeight = (double)img.Height / img.Width;
                 List<Notes> retNotes = new List<Notes>();
                 string tableNotes = "";
                 if (!string.IsNullOrEmpty(tuple["comments"].ToString()))
@@ -59,7 +59,7 @@ public partial class HtmlTemplateTest : System.Web.UI.Page
                 html_manager.Add("vName", "Version " + prjVersion);
                 html_manager.Add("tbNotes", tableNotes);
                 byte[] ba = html_manager.GetAsPDF("http://localhost:54809/");
-                string name = prjName.Length > 10 ? prjName.Substring(0, 9).ToString() : prjName;
+                string name = prjName.Length > 10 ? prjName.Substring(0, 9) : prjName;
                 Response.AddHeader("Content-Type", "application/pdf");
                 Response.AddHeader("Content-Length", ba.Length.ToString());
                 Response.AddHeader("content-disposition", "attachment;filename="+name +"_"+ prjStageName + "_Version" + prjVersion + ".pdf");
@@ -84,8 +84,8 @@ public partial class HtmlTemplateTest : System.Web.UI.Page
     public class Notes
     {
         public string note = string.Empty;
-        public double x = 0.0f;
-        public double y = 0.0f;
+        public double x = 0.0;
+        public double y = 0.0;
         public ulong id = 0;
     }
 

@@ -25,7 +25,7 @@ public class dashboard : System.Web.UI.Page
         }
         hdnUserID.Value = user.userid.ToString();
         hdnUName.Value = (user.firstname + " " + user.lastname);
-        hdnOrgName.Value = user.organization.ToString();
+        hdnOrgName.Value = user.organization;
         
         {
             {

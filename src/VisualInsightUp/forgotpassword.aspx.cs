@@ -20,7 +20,7 @@ public class forgotpassword : System.Web.UI.Page
 
         if (Request.QueryString["ref"] != null)
         {
-            string refcode = Request.QueryString["ref"].ToString();
+            string refcode = Request.QueryString["ref"];
             if (!string.IsNullOrEmpty(refcode))
             {
 

@@ -21,7 +21,7 @@ public class login : System.Web.UI.Page
         User user = Session["user"] as User;
         if (Request.QueryString["type"] != null)
         {
-            string logout = Request.QueryString["type"].ToString();
+            string logout = Request.QueryString["type"];
 
             if (logout == "logout")
             {
@@ -41,7 +41,7 @@ public class login : System.Web.UI.Page
         }
         if (Request.QueryString["ref"] != null)
         {
-            string refcode = Request.QueryString["ref"].ToString();
+            string refcode = Request.QueryString["ref"];
             if (!string.IsNullOrEmpty(refcode))
             {
 
