@@ -26,17 +26,13 @@ public class dashboard : System.Web.UI.Page
         hdnUserID.Value = user.userid.ToString();
         hdnUName.Value = (user.firstname + " " + user.lastname);
         hdnOrgName.Value = user.organization;
-        
+
+        DataCommand command = new DataCommand("GetUserDetailsByOrg");
+        command.Add("organisation", user.organization, System.Data.ParameterDirection.Input);
+        DataSet ds = command.Execute(true) as DataSet;
+        if (ds != null)
         {
-            {
-                DataCommand command = new DataCommand("GetUserDetailsByOrg");
-                command.Add("organisation", user.organization, System.Data.ParameterDirection.Input);
-                DataSet ds = command.Execute(true) as DataSet;
-                if (ds != null)
-                {
-                    hdnUsers.Value = _json.Serialize(DataAccessManager.DataTableToJSON(ds.Tables[0]));
-                }
-            }
+            hdnUsers.Value = _json.Serialize(DataAccessManager.DataTableToJSON(ds.Tables[0]));
         }
 
     }
