@@ -61,5 +61,4 @@ public class forgotpassword : System.Web.UI.Page
         command.Execute(true);
         Response.Redirect("login.aspx");
     }
-    private System.Web.Script.Serialization.JavaScriptSerializer _json = new System.Web.Script.Serialization.JavaScriptSerializer();
 }

@@ -19,14 +19,9 @@ public class login : System.Web.UI.Page
     protected void Page_Load(object sender, EventArgs e)
     {
         User user = Session["user"] as User;
-        if (Request.QueryString["type"] != null)
+        if (Request.QueryString["type"] == "logout")
         {
-            string logout = Request.QueryString["type"];
-
-            if (logout == "logout")
-            {
-                Session.Abandon();
-            }
+            Session.Abandon();
         }
         if (user != null)
         {
