@@ -31,7 +31,7 @@ public partial class HtmlTemplateTest : System.Web.UI.Page
             string prjStageName = tuple["projectstagename"].ToString();
             ulong prjVersion = Convert.ToUInt64(Request.QueryString["v"]);
             Image img = Base64ToImage(tuple["image"].ToString().Split(',')[1]);
-            double widthHeight = (double)img.Height / img.Width;
+            double heightToWidth = (double)img.Height / img.Width;
             List<Notes> retNotes = new List<Notes>();
             string tableNotes = "";
             if (!string.IsNullOrEmpty(tuple["comments"].ToString()))
@@ -41,7 +41,7 @@ public partial class HtmlTemplateTest : System.Web.UI.Page
             string css_comment = "background: red;color: white;padding: 5px 8px 5px 8px;position: absolute;border-radius: 20px; -webkit-border-radius:20px;";
             for (int i = 0; i < retNotes.Count; i++)
             {
-                var top = (728*widthHeight) * retNotes[i].y - 40;
+                var top = (728*heightToWidth) * retNotes[i].y - 40;
                 var left = (728 * retNotes[i].x) - 10;
                 annotation += "<span style='" + css_comment + "top:" + top + "px; left:" + left + "px' class='bubble'>" + (i + 1) + "</span>";
                 tableNotes = tableNotes + "<tr><td>" + (i + 1) + "</td><td>" + HttpUtility.HtmlEncode(retNotes[i].note) + "</td></tr>";
